@@ -114,6 +114,7 @@ public class VehicleSelection : MonoBehaviour
         {
             activeObjectIdx = vehicleList.Length - 1;
         }
+        setAllGameObjectFalse(vehicleList);
         setGameObjectActive(vehicleList, activeObjectIdx);
         // vehicleprice needs an entry at every index.
         vehiclepricetxt.text = vehicleprice[activeObjectIdx].ToString()+"$";
@@ -130,6 +131,7 @@ public class VehicleSelection : MonoBehaviour
         {
             activeObjectIdx = 0;
         }
+        setAllGameObjectFalse(vehicleList);
         setGameObjectActive(vehicleList, activeObjectIdx);
         vehiclepricetxt.text = vehicleprice[activeObjectIdx].ToString()+"$";
     }

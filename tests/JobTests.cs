@@ -94,6 +94,9 @@ public class JobTests
         Assert.Equal(4, garage.activeObjectIdx);
         Assert.Equal("800$", garage.vehiclepricetxt.text);
         Assert.False(Shown("rightButton"));
+        // Only the selected vehicle and its card stay on screen.
+        Assert.Equal(new[] { garage.vehicleList[4] }, garage.vehicleList.Where(v => v.activeSelf));
+        Assert.Equal(new[] { garage.vehicles[4] }, garage.vehicles.Where(v => v.activeSelf));
     }
 
     [Fact]
