@@ -102,7 +102,7 @@ public class JobTests
     [Fact]
     public void GarageUnlocksWithEnoughCoinsOnly()
     {
-        VehicleSelection garage = Garage();
+        Garage();
         Player.Command("RightFun");
         Player.Command("NextBtnFun");
         Assert.True(Shown("insuficientCash"));
