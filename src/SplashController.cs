@@ -10,13 +10,13 @@ public class SplashController : MonoBehaviour
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // Main Menu must be in the build's scene list to load after 3.5 s.
-        Invoke("LoadSplash", 3.5f);
+        Invoke("LoadMainMenu", 3.5f);
 
 
         AndroidTool.single.IniVersion();
     }
 
-    void LoadSplash()
+    void LoadMainMenu()
     {
         SceneManager.LoadSceneAsync("Main Menu");
 
