@@ -372,7 +372,7 @@ public class VehicleSelection : MonoBehaviour
             LevelSelectionPanel.SetActive(true);
             loading.SetActive(true);
             check = true;
-            StartCoroutine(waitforNext11());
+            StartCoroutine(waitforNextPanel());
         }
     }
     /// <summary>
@@ -407,7 +407,7 @@ public class VehicleSelection : MonoBehaviour
         vehicleSelectionScript.SetActive(false);
         StopCoroutine(waitforNext());
     }
-    IEnumerator waitforNext11()
+    IEnumerator waitforNextPanel()
     {
         yield return new WaitForSeconds(1f);
         // Vehicle is saved 1-based (index 2 saves 3), while texture stays 0-based.
@@ -418,7 +418,7 @@ public class VehicleSelection : MonoBehaviour
         loading.SetActive(false);
         check = false;
         loadingbar.value = 0;
-        StopCoroutine(waitforNext11());
+        StopCoroutine(waitforNextPanel());
     }
 
     public void rewardedSuccessOkbtn()
