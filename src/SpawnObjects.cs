@@ -33,12 +33,12 @@ public class SpawnObjects : MonoBehaviour
             // The int overload excludes the upper bound, so every prefab can be picked. obj must
             // not be empty.
             int randomIndex = Random.Range(0, obj.Length);
-            GameObject obj1 = obj[randomIndex];
-            Vector3 s = obj1.GetComponent<Renderer>().bounds.size;
+            GameObject prefab = obj[randomIndex];
+            Vector3 s = prefab.GetComponent<Renderer>().bounds.size;
             // Random point in a box of size objectsize centred on this object. For example,
             // objectsize.x 10 gives x offsets from -5 to 5.
             Vector3 spawnArea = this.gameObject.transform.position + new Vector3(Random.Range(-objectsize.x / 2, objectsize.x / 2), Random.Range(-objectsize.y / 2, objectsize.y / 2), Random.Range(-objectsize.z / 2, objectsize.z / 2));
-            Instantiate(obj1, spawnArea, Quaternion.identity);
+            Instantiate(prefab, spawnArea, Quaternion.identity);
         }
         count++;
         // Reschedules itself while count <= maxprefab, so maxprefab 10 gives 11 spawns in total.
