@@ -109,15 +109,15 @@ public class MouseOrbitScript : MonoBehaviour
 	public void HandleDragEvent()
 	{
 		EventTrigger trigger = FindObjectOfType<EventTrigger>();
-		EventTrigger.Entry entry1 = new EventTrigger.Entry();
-		EventTrigger.Entry entry2 = new EventTrigger.Entry();
-		entry1.eventID = EventTriggerType.Drag;
-		entry2.eventID = EventTriggerType.EndDrag;
+		EventTrigger.Entry dragEntry = new EventTrigger.Entry();
+		EventTrigger.Entry endDragEntry = new EventTrigger.Entry();
+		dragEntry.eventID = EventTriggerType.Drag;
+		endDragEntry.eventID = EventTriggerType.EndDrag;
 
-		entry1.callback.AddListener((data) => { OnPointerDrag((PointerEventData)data); });
-		entry2.callback.AddListener((data) => { OnEndDrag((PointerEventData)data); });
-		trigger.triggers.Add(entry1);
-		trigger.triggers.Add(entry2);
+		dragEntry.callback.AddListener((data) => { OnPointerDrag((PointerEventData)data); });
+		endDragEntry.callback.AddListener((data) => { OnEndDrag((PointerEventData)data); });
+		trigger.triggers.Add(dragEntry);
+		trigger.triggers.Add(endDragEntry);
 	}
 	public void OnPointerDrag(PointerEventData eventData)
 	{
